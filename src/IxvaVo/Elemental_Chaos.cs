@@ -1,0 +1,12 @@
+namespace IxvaVo
+{
+    /// <summary>
+    /// Holds an upper and a lower plane, like the other plane groups.
+    /// </summary>
+    public struct Elemental_Chaos
+    {
+        public Elemental_Chaos_Upper_Plane elemental_Chaos_Upper_Plane;
+
+        public Elemental_Chaos_Lower_Plane elemental_Chaos_Lower_Plane;
+    }
+}

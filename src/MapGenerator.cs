@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class MapGenerator : MonoBehaviour
+{
+    public Transform tilePrefab;
+    public float Outline_Percent = 0.1f;
+    public Vector2 mapSize;
+
+    /// <summary>
+    /// Flag makes generation run once, on the first physics step, not every FixedUpdate.
+    /// </summary>
+    bool updating = false;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    void FixedUpdate()
+    {
+        if (updating == false)
+        {
+            GenerateMap();
+
+            updating = true;
+        }
+    }
+
+    public void GenerateMap()
+    {
+        // The outer loop counts to mapSize.x and places along X, the inner counts to mapSize.y
+        // along Z. The 0.5 centres each tile; mapSize 4x4 gives offsets from -1.5 to 1.5.
+        for (int y = 0; y < mapSize.x; y++)
+        {
+            for (int x = 0; x < mapSize.y; x++)
+            {
+                Vector3 tilePosition = new Vector3(-mapSize.x / 2 + 0.5f + y + transform.position.x, 0 + transform.position.y, -mapSize.y / 2 + 0.5f + x + transform.position.z);
+
+                Transform newTile = Instantiate(tilePrefab, tilePosition, Quaternion.Euler(Vector3.right));
+
+                // Scale is set to Outline_Percent, replacing the prefab scale; it is not the gap
+                // between tiles.
+                newTile.localScale = Vector3.one * (Outline_Percent);
+                newTile.SetParent(transform);
+            }
+        }
+    }
+}
