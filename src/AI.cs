@@ -1,5 +1,3 @@
-using MelvoLor.NBT_Parser;
-using MelvoLor.NBT_Parser.Utility;
  
  
 /// <summary>

@@ -1,7 +1,6 @@
 using IxvaVo.GameContent;
 using System;
 using MelvoLor;
-using MelvoLor.NBT_Parser;
 using MelvoLor.Utility;
 
 [Serializable]

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using IxvaVo;
-using MelvoLor.Asset_Database;
 using IxvaVo.GameContent;
 using MelvoLor.Utility;
-using static EventManager;
 
 public class SpawnPoolManager : MonoBehaviour
 {

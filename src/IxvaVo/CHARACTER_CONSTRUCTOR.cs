@@ -1,7 +1,6 @@
 using MelvoLor.Utility;
 using IxvaVo;
 using System;
-using static IxvaVo.HealthData;
 
 namespace IxvaVo
 {

@@ -1,6 +1,7 @@
 using MelvoLor;
 using System;
 using UnityEngine;
+using Utility = MelvoLor.Utility;
 
 namespace IxvaVo {
     /// <summary>

@@ -18,15 +18,13 @@ namespace IxvaVo
 
 
        /// <summary>
-       /// Hides the panel and response editor and caches the first Text found under the panel;
-       /// GetComponentInChildren can return an inactive child's Text only if the panel's children
-       /// are searched while inactive, so the result may be null.
+       /// Hides the panel and response editor and caches the first Text found under the panel.
        /// </summary>
        public void Set_Default_Values() {
 
             hideUserResponse_Editor();
             DialoguePanel.SetActive(false);
-            dialogueText = DialoguePanel.GetComponentInChildren<Text>();
+            dialogueText = DialoguePanel.GetComponentInChildren<Text>(true);
         }
 
         public void onClick_Back_Button()

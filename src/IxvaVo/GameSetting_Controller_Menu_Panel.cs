@@ -30,7 +30,7 @@ namespace IxvaVo
 
         public void Set_Default_Values()
         {
-           
+            Set_Key_Bind_Buttons();
         }
         /// <summary>
         /// Assumes the button array and generic key array share the same order and that the key
@@ -100,16 +100,35 @@ namespace IxvaVo
         }
 
         /// <summary>
-        /// Rebinding runs only while a bind is pending, and only when the overwrite check returns
-        /// false; as the check always returns true, Rebind_Key is never reached from here.
+        /// While a bind is pending, the keyboard key that goes down becomes SelectedKey. As the
+        /// overwrite check returns true, the pop-up then asks to confirm, and its confirmation
+        /// rebinds.
         /// </summary>
         public void Update() {
             if (isBindingKey) {
+                foreach (KeyCode key in System.Enum.GetValues(typeof(KeyCode)))
+                {
+                    if (key != KeyCode.None && key < KeyCode.Mouse0 && Input.GetKeyDown(key))
+                    {
+                        SelectedKey = key;
+                        isBindingKey = false;
+                    }
+                }
+
+                if (isBindingKey)
+                {
+                    return;
+                }
+
                 if (!Is_User_Attempting_To_Overwriting_An_Already_Existing_KeyBind())
                 {
                     Rebind_Key();
                 }
-                  
+                else
+                {
+                    UiManager._Script.PopUp_Windows.objective = Game_Pop_Window_Objective.process_key_binding_status;
+                    UiManager._Script.PopUp_Windows.onClick_OpenTab();
+                }
 
             }
               

@@ -91,6 +91,8 @@ namespace IxvaVo
                 spawnManager.Set_Default_Values();
             }
 
+            UiManager._Script._Start();
+
 
             // The lookup runs twice when found; if it is not found, chat_Box_Menu keeps its
             // inspector value and the next line needs that to be non-null.
@@ -173,6 +175,30 @@ namespace IxvaVo
 
 
         /// <summary>
+        /// Handles the UI's keys each frame; once the device user is spawned, runs its predicted
+        /// frame and the first zone's intro.
+        /// </summary>
+        void Update()
+        {
+            UiManager._Script.Handle_Ui_User_KeyBoard_Input();
+
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                UiManager._Script.OnEscape();
+            }
+
+            if (DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey(DeviceUser_PublicID))
+            {
+                Run_Game_Play_Predicted_Scenerio_Using_Recent_Keyboard_Input();
+
+                if (Zone1Manager._Script != null)
+                {
+                    Zone1Manager._Script._Update();
+                }
+            }
+        }
+
+        /// <summary>
         /// Builds a fresh renderer every call, so the predicted frame state holds only this frame's
         /// input.
         /// </summary>
@@ -228,7 +254,7 @@ namespace IxvaVo
 
                                 break;
 
-                            case GameClassName.NONE:
+                            case GameClassName.None:
 
                                 thisEntity.thisGlobalUser.device_User_CharacterController_Free_Movement
                                     .Generate_Gameplay_System_Default_FreeMovement_Values(new Vector2(entity_Frame_State.KB_HV[0], entity_Frame_State.KB_HV[1]).normalized);

@@ -1,8 +1,5 @@
-using Unity.Collections.LowLevel.Unsafe;
 using UnityEngine;
 using UnityEngine.UI;
-using Unity.VisualScripting;
-using UnityEngine.SceneManagement;
 using TMPro;
 
 namespace IxvaVo

@@ -2,7 +2,6 @@ using IxvaVo;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace IxvaVo

@@ -25,6 +25,18 @@ namespace IxvaVo
     public struct Positive_Plane {
     public Elysium _Elysium;
     }
+    public struct Negative_Plane {
+    }
+    public struct NeverRage {
+    }
+    public struct Ethereal_Upper_Plane {
+    }
+    public struct Ethereal_Lower_Plane {
+    }
+    public struct Elemental_Chaos_Upper_Plane {
+    }
+    public struct Elemental_Chaos_Lower_Plane {
+    }
 
 /// <summary>
 /// Entries select character meshes by integer position, so reordering changes which mesh an id

@@ -3,7 +3,6 @@ using UnityEngine;
 using IxvaVo;
 using MelvoLor.Utility;
 using TMPro;
-using UnityEngine.SceneManagement;
 
 namespace IxvaVo
 {

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Net.Http;
 using System.Net.Sockets;
 using UnityEngine;
-using UnityEngine.Networking;
-using Unity.Jobs;
 using System.Net.WebSockets;
 
 namespace MelvoLor

@@ -1,6 +1,4 @@
-using AD.BridgePattern;
 using UnityEngine;
-using Event = UnityEngine.Event;
 
 namespace IxvaVo.GameContent
 {

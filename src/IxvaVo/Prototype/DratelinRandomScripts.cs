@@ -1,7 +1,6 @@
-using I2.Loc;
 using IxvaVo;
 using UnityEngine;
-using static UIManager;
+using static IxvaVo.UiManager;
 
 namespace IxvaVo.Prototype
 { 
