@@ -247,6 +247,7 @@ namespace Example
             graphic.Panel_Button = MenuButton("GraphicTab", settings, MenuButtonType.Opens_Settings_Ui_Graphic_Content_Page).GetComponent<Button>();
             Transform panel = graphic._GameObject.transform;
             graphic.fullscreenToggle = UiElement<Toggle>("Fullscreen", panel);
+            graphic.fullscreenToggle.isOn = Screen.fullScreen;
             graphic.resolutionDropdown = Dropdown<TMP_Dropdown>("Resolution", panel);
             graphic.textureQualityDropdown = Dropdown<TMP_Dropdown>("TextureQuality", panel, "Full", "Half", "Quarter", "Eighth");
             graphic.antialiasingDropdown = Dropdown<TMP_Dropdown>("Antialiasing", panel, "None", "2x", "4x", "8x");

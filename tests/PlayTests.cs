@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Example;
 using IxvaVo;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -123,7 +122,6 @@ namespace Tests
             Assert.True(typer.isTyping);
         }
 
-        void ClickRespond() => scene.RespondButton.OnPointerClick(new PointerEventData(EventSystem.current));
 
         [Fact]
         public void Respond_asks_for_both_dropdowns_then_locks_them_and_completes_task_one()
@@ -132,7 +130,7 @@ namespace Tests
             Dialogue_Ui_Panel dialogue = scene.Ui._Dialogue_Menu_Ui_Panel;
             dialogue.alignmentSelection.value = 1;
 
-            ClickRespond();
+            Click(scene.RespondButton);
 
             Assert.True(scene.Ui.PopUp_Windows.PopUp_Windows_Panel.activeSelf);
             Assert.Equal("before clicking respond!", scene.Ui.PopUp_Windows.ReadMe_Prompt_Panel_TextLines[4].text);
@@ -140,7 +138,7 @@ namespace Tests
             Assert.False(Zone1Manager._Script.isTask1Complete);
 
             dialogue.alignment_Type_Selection.value = 2;
-            ClickRespond();
+            Click(scene.RespondButton);
 
             Assert.False(dialogue.alignmentSelection.interactable);
             Assert.False(dialogue.alignment_Type_Selection.interactable);

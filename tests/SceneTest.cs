@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using IxvaVo;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,6 +20,21 @@ namespace Tests
         protected SceneTest()
         {
             PlayerPrefs.Folder = PrefsFolder;
+        }
+
+        /// <summary>
+        /// Clicks a menu button as the event system does.
+        /// </summary>
+        protected static void Click(Menu_Ui_Button button)
+        {
+            button.OnPointerClick(new PointerEventData(EventSystem.current));
+        }
+
+        protected static void Tap(KeyCode key)
+        {
+            EngineHost.PressKey(key);
+            EngineHost.Frame();
+            EngineHost.ReleaseKey(key);
         }
 
         public virtual void Dispose()
