@@ -134,12 +134,8 @@ namespace Tests
         public void Menu_buttons_do_what_their_type_says()
         {
             StartGame();
-            List<string> log = new List<string>();
-            Application.LogCallback listen = (message, stack, type) => log.Add(message);
-            Application.logMessageReceived += listen;
             Click(NewButton(MenuButtonType.Undefined));
-            Application.logMessageReceived -= listen;
-            Assert.Contains("UndefinedDoesnt have a type assigned", log);
+            Assert.Contains("UndefinedDoesnt have a type assigned", Log);
 
             Click(NewButton(MenuButtonType.Escape_Menu));
             Assert.Equal(new[] { MenuNames.Main_Menu_Home_Page }, Ui.ActiveUiElements);

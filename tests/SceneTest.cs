@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using IxvaVo;
 using UnityEngine;
@@ -17,9 +18,20 @@ namespace Tests
     {
         protected readonly string PrefsFolder = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
 
+        /// <summary>
+        /// Every message the game logged during the test.
+        /// </summary>
+        protected readonly List<string> Log = new List<string>();
+
         protected SceneTest()
         {
             PlayerPrefs.Folder = PrefsFolder;
+            Application.logMessageReceived += Record;
+        }
+
+        void Record(string message, string stackTrace, LogType type)
+        {
+            Log.Add(message);
         }
 
         /// <summary>
@@ -39,6 +51,7 @@ namespace Tests
 
         public virtual void Dispose()
         {
+            Application.logMessageReceived -= Record;
             EngineHost.UnloadScene();
             if (Directory.Exists(PrefsFolder))
             {
