@@ -48,6 +48,10 @@ namespace Example
         {
             GameScene scene = new GameScene();
             EngineHost.BuildScene(() => scene.Create(online));
+            if (online != null)
+            {
+                scene.Launcher.Check_GameVersion();
+            }
             return scene;
         }
 
