@@ -127,21 +127,22 @@ namespace Tests
         [Fact]
         public void A_grid_node_takes_its_hover_colour_under_the_mouse_and_its_own_colour_after()
         {
+            Color blue = new Color(0, 0, 1), green = new Color(0, 1, 0);
             LookingDown(new Vector3(0, 5, 0));
             GameObject node = new GameObject("Node");
             node.AddComponent<BoxCollider>();
-            node.AddComponent<MeshRenderer>().material.color = Color.blue;
-            node.AddComponent<GridNode>().onHover_Color = Color.green;
+            node.AddComponent<MeshRenderer>().material.color = blue;
+            node.AddComponent<GridNode>().onHover_Color = green;
             EngineHost.SetMousePosition(new Vector2(0, 0));
             EngineHost.Frame();
 
             EngineHost.SetMousePosition(ScreenCentre);
             EngineHost.Frame();
-            Assert.Equal(Color.green, node.GetComponent<MeshRenderer>().material.color);
+            Assert.Equal(green, node.GetComponent<MeshRenderer>().material.color);
 
             EngineHost.SetMousePosition(new Vector2(0, 0));
             EngineHost.Frame();
-            Assert.Equal(Color.blue, node.GetComponent<MeshRenderer>().material.color);
+            Assert.Equal(blue, node.GetComponent<MeshRenderer>().material.color);
         }
 
         [Fact]

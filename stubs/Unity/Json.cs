@@ -28,8 +28,6 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint) =>
             obj == null ? "" : JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
 
-        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
-
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
             if (!string.IsNullOrEmpty(json))

@@ -126,7 +126,6 @@ namespace UnityEngine
         internal void Remove(Component component) => components.Remove(component);
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
@@ -179,7 +178,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
@@ -243,7 +241,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(Coroutine coroutine) { if (coroutine != null) coroutine.done = true; }
         public void StopAllCoroutines() => coroutines.ForEach(c => c.done = true);
 
         public static void print(object message) => Debug.Log(message);

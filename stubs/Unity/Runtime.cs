@@ -13,11 +13,9 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
         public static Vector2 mouseScrollDelta { get; internal set; }
-        public static bool anyKeyDown => down.Count > 0;
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButton(int button) => held.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => down.Contains(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => up.Contains(KeyCode.Mouse0 + button);
@@ -58,7 +56,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float time => (float)timeAsDouble;
         public static double timeAsDouble { get; private set; }
-        public static int frameCount => Scene.frameCount;
 
         internal static void Advance(float step)
         {
@@ -134,7 +131,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void LogException(Exception exception) => Write(exception, LogType.Exception);
 
@@ -166,7 +162,6 @@ namespace UnityEngine
 
         public static string GetString(string key) => GetString(key, "");
         public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out string value) ? value : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
 
         public static void Save()
         {
@@ -188,7 +183,6 @@ namespace UnityEngine
     {
         public float alpha = 1;
         public bool blocksRaycasts = true;
-        public bool interactable = true;
     }
 
     [AttributeUsage(AttributeTargets.All)]

@@ -8,30 +8,12 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.Events
 {
-    public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
-
-        public void Invoke()
-        {
-            foreach (UnityAction listener in listeners.ToArray())
-            {
-                listener();
-            }
-        }
-    }
 
     public class UnityEvent<T0>
     {
         readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => listeners.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => listeners.Remove(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke(T0 arg0)
         {
@@ -63,15 +45,12 @@ namespace UnityEngine.EventSystems
         internal EventSystem currentInputModule;
     }
 
-    public enum InputButton { Left, Right, Middle }
-
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public GameObject pointerDrag { get; set; }
-        public InputButton button { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -99,7 +78,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public Font font;
     }
 
     public class Image : Graphic
@@ -114,7 +92,6 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        public UnityEvent onClick = new UnityEvent();
     }
 
     public class Toggle : Selectable
@@ -140,25 +117,17 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
-
         float current;
         public float minValue;
         public float maxValue = 1;
         public RectTransform fillRect;
-        public SliderEvent onValueChanged = new SliderEvent();
 
         public float value
         {
             get => current;
             set
             {
-                float clamped = Mathf.Clamp(value, minValue, maxValue);
-                if (clamped != current)
-                {
-                    current = clamped;
-                    onValueChanged.Invoke(clamped);
-                }
+                current = Mathf.Clamp(value, minValue, maxValue);
             }
         }
     }

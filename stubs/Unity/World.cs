@@ -32,10 +32,8 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         public Vector3 forward => rotation * Vector3.forward;
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
         public Vector3 TransformPoint(Vector3 point)
@@ -107,7 +105,6 @@ namespace UnityEngine
 
         public void Rotate(Vector3 axis, float angle) => localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
     }
 
     public class RectTransform : Transform
@@ -117,8 +114,6 @@ namespace UnityEngine
             get => localPosition;
             set => localPosition = new Vector3(value.x, value.y, localPosition.z);
         }
-
-        public Vector2 sizeDelta;
     }
 
     public static class RectTransformUtility
@@ -182,9 +177,8 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public bool isGrounded { get; private set; }
-        public Vector3 velocity { get; private set; }
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             Vector3 target = transform.position + motion;
             isGrounded = target.y <= 0;
@@ -192,13 +186,9 @@ namespace UnityEngine
             {
                 target.y = 0;
             }
-            velocity = Time.deltaTime > 0 ? (target - transform.position) / Time.deltaTime : Vector3.zero;
             transform.position = target;
-            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
-
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public static class Physics
     {
@@ -243,7 +233,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
 
         public static Camera main => Scene.ActiveComponents().OfType<Camera>().FirstOrDefault(c => c.enabled);
 
@@ -286,7 +275,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public void SetFloat(string name, float value) => floats[name] = value;
-        public float GetFloat(string name) => floats.TryGetValue(name, out float value) ? value : 0;
     }
 
     public class AudioSource : Behaviour
