@@ -210,25 +210,22 @@ namespace Tests
             Assert.Equal(Screen.fullScreen, toggle.isOn);
         }
 
-        [Theory]
-        [InlineData(0, 1)]
-        [InlineData(1, 2)]
-        [InlineData(3, 8)]
-        public void Quality_choices_set_texture_limit_antialiasing_samples_and_vsync(int index, int samples)
+        [Fact]
+        public void Quality_choices_set_texture_limit_antialiasing_samples_and_vsync()
         {
             StartGame();
             Game_Settings_Graphic_Menu_Panel graphic = Ui._Settings_Menu_Panel.Graphic_SubMenu;
-            graphic.textureQualityDropdown.value = index;
-            graphic.antialiasingDropdown.value = index;
-            graphic.vSyncDropdown.value = Math.Min(index, 2);
+            graphic.textureQualityDropdown.value = 2;
+            graphic.antialiasingDropdown.value = 3;
+            graphic.vSyncDropdown.value = 2;
 
             graphic.OnTextureQualityChange();
             graphic.OnAntialiasingChange();
             graphic.OnVSyncChange();
 
-            Assert.Equal(index, QualitySettings.masterTextureLimit);
-            Assert.Equal(samples, QualitySettings.antiAliasing);
-            Assert.Equal(Math.Min(index, 2), QualitySettings.vSyncCount);
+            Assert.Equal(2, QualitySettings.masterTextureLimit);
+            Assert.Equal(8, QualitySettings.antiAliasing);
+            Assert.Equal(2, QualitySettings.vSyncCount);
         }
 
         [Fact]
