@@ -156,15 +156,24 @@ namespace Tests
             public void Dispose() => socket.Close();
         }
 
+        /// <summary>
+        /// Starts online with the test's own UDP server, once the first frame of four inputs has reached it.
+        /// </summary>
+        TestUdpServer StartOnlineWithTestUdpServer()
+        {
+            TestUdpServer udp = new TestUdpServer();
+            StartOnline(udpPort: udp.Port);
+            Assert.True(EngineHost.RunUntil(() => udp.Received.Count >= 4, 3000));
+            return udp;
+        }
+
         static string GhostSnapshot(int frameNo, int ackNo, int seqNo) =>
             "{\"NSFNo\":" + frameNo + ",\"SS_Sz\":1,\"R_ANo_SNo\":[" + ackNo + "," + seqNo + "],\"SnapShot_Array\":[{\"id\":\"ghost\",\"Body_Location\":{\"ZONE_NUMBER\":1,\"ZONE_SECTION_NUMBER\":1,\"POSITION\":{\"x\":1,\"y\":0,\"z\":1},\"ROTATION\":{\"x\":0,\"y\":0,\"z\":0}}}]}";
 
         [Fact]
         public void A_reply_out_of_order_is_ignored_and_the_next_in_order_one_is_rendered()
         {
-            using TestUdpServer udp = new TestUdpServer();
-            StartOnline(udpPort: udp.Port);
-            Assert.True(EngineHost.RunUntil(() => udp.Received.Count >= 4, 3000));
+            using TestUdpServer udp = StartOnlineWithTestUdpServer();
 
             udp.Send(GhostSnapshot(1, 1, 1));
             EngineHost.RunUntil(() => false, 30);
@@ -177,9 +186,7 @@ namespace Tests
         [Fact]
         public void A_frame_number_out_of_order_is_reported_missing()
         {
-            using TestUdpServer udp = new TestUdpServer();
-            StartOnline(udpPort: udp.Port);
-            Assert.True(EngineHost.RunUntil(() => udp.Received.Count >= 4, 3000));
+            using TestUdpServer udp = StartOnlineWithTestUdpServer();
 
             udp.Send(GhostSnapshot(1, 1, 0));
             udp.Send(GhostSnapshot(5, 1, 1));
@@ -190,9 +197,7 @@ namespace Tests
         [Fact]
         public void A_missing_packet_message_sends_that_input_again()
         {
-            using TestUdpServer udp = new TestUdpServer();
-            StartOnline(udpPort: udp.Port);
-            Assert.True(EngineHost.RunUntil(() => udp.Received.Count >= 4, 3000));
+            using TestUdpServer udp = StartOnlineWithTestUdpServer();
             JObject original = udp.Received.ElementAt(2);
 
             udp.Send("{\"missingPacket\":{\"AckNo\":1,\"SeqNo\":2}}");
