@@ -48,7 +48,7 @@ namespace Example
         {
             GameScene scene = new GameScene();
             EngineHost.BuildScene(() => scene.Create(online));
-            if (online != null)
+            if (online != null && Dratelin_Net._Script.Connected)
             {
                 scene.Launcher.Check_GameVersion();
             }
@@ -105,7 +105,7 @@ namespace Example
         GameObject CreateGlobalUserPrefab()
         {
             GameObject prefab = EngineHost.NewPrefab("GlobalUser");
-            prefab.AddComponent<Entity>();
+            prefab.AddComponent<Entity>().IdentityData.Character.Identity.CLASS = GameClassName.Barbarian;
             prefab.AddComponent<CharacterController>();
             prefab.AddComponent<Animator>();
             prefab.AddComponent<Barbarian_Class>().BARBARIAN_CLASS_DATA.Abilities = new List<Ability_Slot>

@@ -19,6 +19,14 @@ namespace Example
             OnlineOptions online = ParseOnline(args);
             GameScene scene = GameScene.Build(online);
 
+            // Ctrl-C closes the window: the game quits on the frame thread, so it saves first.
+            bool closing = false;
+            Console.CancelKeyPress += (sender, e) =>
+            {
+                e.Cancel = true;
+                closing = true;
+            };
+
             ConcurrentQueue<KeyCode> typed = new ConcurrentQueue<KeyCode>();
             Thread reader = new Thread(() => ReadKeys(typed)) { IsBackground = true };
             reader.Start();
@@ -27,6 +35,11 @@ namespace Example
             string menus = "";
             while (!EngineHost.QuitRequested)
             {
+                if (closing)
+                {
+                    Application.Quit();
+                    break;
+                }
                 while (typed.TryDequeue(out KeyCode key))
                 {
                     if (!held.ContainsKey(key))

@@ -163,7 +163,7 @@ namespace Tests
             Click(bind);
             Assert.True(Ui._Settings_Menu_Panel.Controller_SubMenu.isBindingKey);
             Assert.Equal("Select the key you want to bind to this action", bind.popUpText.text);
-            bind.OnPointerExit(new PointerEventData(EventSystem.current));
+            ((IPointerExitHandler)bind).OnPointerExit(new PointerEventData(EventSystem.current));
             Assert.False(Ui._Settings_Menu_Panel.Controller_SubMenu.isBindingKey);
             Assert.Null(Ui._Settings_Menu_Panel.Controller_SubMenu.current_Menu_Ui_Button);
             Assert.Equal("", bind.popUpText.text);
@@ -219,10 +219,6 @@ namespace Tests
             graphic.antialiasingDropdown.value = 3;
             graphic.vSyncDropdown.value = 2;
 
-            graphic.OnTextureQualityChange();
-            graphic.OnAntialiasingChange();
-            graphic.OnVSyncChange();
-
             Assert.Equal(2, QualitySettings.masterTextureLimit);
             Assert.Equal(8, QualitySettings.antiAliasing);
             Assert.Equal(2, QualitySettings.vSyncCount);
@@ -251,8 +247,6 @@ namespace Tests
         {
             StartGame();
             Ui._Settings_Menu_Panel.Audio_SubMenu.musicVolumeSlider.value = 0.3f;
-
-            Ui._Settings_Menu_Panel.Audio_SubMenu.OnMusicVolumeChange();
 
             Assert.Equal(0.3f, scene.Music.volume);
         }
@@ -379,33 +373,20 @@ namespace Tests
         }
 
         [Fact]
-        public void The_cursor_locks_only_in_build_mode_shows_only_after_a_hide_and_ignores_toggles_over_ui()
+        public void Offline_the_hidden_cursor_stays_unlocked_and_shows_only_after_a_hide()
         {
             StartGame();
-            MouseCursor cursor = new MouseCursor();
-            cursor.Set_Default_Values();
-            Cursor.visible = false;
-            cursor.ShowMouseCursor();
             Assert.False(Cursor.visible);
-            cursor.Hide_Mouse_Curser();
             Assert.Equal(CursorLockMode.None, Cursor.lockState);
-            cursor.Show_or_Hide_Cursor();
+
+            Ui._Mouse_Cursor.Show_or_Hide_Cursor();
             Assert.False(Cursor.visible);
 
-            new GameObject("LoginClient").AddComponent<LoginClient>();
-            MouseCursor buildModeCursor = new MouseCursor();
-            buildModeCursor.Set_Default_Values();
-            buildModeCursor.Hide_Mouse_Curser();
-            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
-
-            EngineHost.PointerOverUi = true;
-            buildModeCursor.Show_or_Hide_Cursor();
-            Assert.False(Cursor.visible);
-
-            EngineHost.PointerOverUi = false;
-            buildModeCursor.Show_or_Hide_Cursor();
+            Ui._Mouse_Cursor.ShowMouseCursor();
             Assert.True(Cursor.visible);
-            Assert.Equal(CursorLockMode.None, Cursor.lockState);
+            Cursor.visible = false;
+            Ui._Mouse_Cursor.ShowMouseCursor();
+            Assert.False(Cursor.visible);
         }
 
         [Fact]

@@ -72,6 +72,23 @@ namespace Tests
         }
 
         [Fact]
+        public void Online_the_hidden_cursor_locks_and_a_toggle_over_the_ui_is_ignored()
+        {
+            StartOnline();
+            scene.Ui._Mouse_Cursor.Hide_Mouse_Curser();
+            Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+
+            EngineHost.PointerOverUi = true;
+            scene.Ui._Mouse_Cursor.Show_or_Hide_Cursor();
+            Assert.False(Cursor.visible);
+
+            EngineHost.PointerOverUi = false;
+            scene.Ui._Mouse_Cursor.Show_or_Hide_Cursor();
+            Assert.True(Cursor.visible);
+            Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        }
+
+        [Fact]
         public void Inputs_reach_the_server_in_frames_of_four_with_ack_numbers_cycling_1_to_11()
         {
             StartOnline();

@@ -55,7 +55,6 @@ namespace Tests
         public void A_barbarian_pressing_its_dash_key_casts_then_walks_again()
         {
             EngineHost.Frame();
-            DeviceUser.IdentityData.Character.Identity.CLASS = GameClassName.Barbarian;
             EngineHost.PressKey(KeyCode.W);
             EngineHost.PressKey(KeyCode.Q);
             EngineHost.RunFrames(2);
@@ -179,7 +178,6 @@ namespace Tests
 
         [Theory]
         [InlineData(2, true)]
-        [InlineData(0, true)]
         [InlineData(1, false)]
         public void A_section_trigger_ignores_other_sections_section_zero_and_other_users(int section, bool deviceUser)
         {

@@ -10,7 +10,7 @@ namespace IxvaVo
     /// Only one per GameObject; its button type decides what a click does.
     /// </summary>
     [DisallowMultipleComponent]
-    public class Menu_Ui_Button : MonoBehaviour,IPointerClickHandler {
+    public class Menu_Ui_Button : MonoBehaviour,IPointerClickHandler,IPointerExitHandler {
 
         public MenuButtonType Button_Type;
         public ToggleType Toggle_Type;
@@ -136,8 +136,8 @@ namespace IxvaVo
         }
 
         /// <summary>
-        /// IPointerExitHandler is not declared, so the event system does not call this itself; when
-        /// it is called, leaving the button cancels any pending key bind.
+        /// Called by the event system when the pointer leaves the button; leaving cancels any
+        /// pending key bind.
         /// </summary>
         public void OnPointerExit(PointerEventData eventData) {
             popUpText.text = "";

@@ -93,6 +93,7 @@ namespace IxvaVo
                 isInBuildMode = true;
             }
 
+            _Mouse_Cursor.Set_Default_Values();
             if (Application.isFocused)
             {
                 _Mouse_Cursor.Hide_Mouse_Curser();
@@ -118,6 +119,10 @@ namespace IxvaVo
             // current state from its controls itself.
             _Settings_Menu_Panel.Graphic_SubMenu.fullscreenToggle.onValueChanged.AddListener((bool isFullScreen) => _Settings_Menu_Panel.Graphic_SubMenu.OnFullScreenToggle());
             _Settings_Menu_Panel.Graphic_SubMenu.resolutionDropdown.onValueChanged.AddListener((int resolutionIndex) => _Settings_Menu_Panel.Graphic_SubMenu.OnResolutionChange());
+            _Settings_Menu_Panel.Graphic_SubMenu.textureQualityDropdown.onValueChanged.AddListener((int textureIndex) => _Settings_Menu_Panel.Graphic_SubMenu.OnTextureQualityChange());
+            _Settings_Menu_Panel.Graphic_SubMenu.antialiasingDropdown.onValueChanged.AddListener((int antialiasingIndex) => _Settings_Menu_Panel.Graphic_SubMenu.OnAntialiasingChange());
+            _Settings_Menu_Panel.Graphic_SubMenu.vSyncDropdown.onValueChanged.AddListener((int vSyncIndex) => _Settings_Menu_Panel.Graphic_SubMenu.OnVSyncChange());
+            _Settings_Menu_Panel.Audio_SubMenu.musicVolumeSlider.onValueChanged.AddListener((float volume) => _Settings_Menu_Panel.Audio_SubMenu.OnMusicVolumeChange());
 
             //  << Setup the dialogue menu Panel >>
             _Dialogue_Menu_Ui_Panel.Set_Default_Values();

@@ -191,7 +191,7 @@ namespace GameServerStandIn
                     if (first && pose.Key == privateId)
                     {
                         entry["Life_Progress"] = new JObject { ["LEVEL"] = (int)user["level"], ["EXP"] = (int)user["exp"] };
-                        entry["Character_Body_Movement_Stat"] = new JObject { ["walk_Speed"] = 1.5, ["run_Speed"] = 4.0 };
+                        entry["Character_Body_Movement_Stat"] = user["movement"];
                     }
                     users.Add(entry);
                 }

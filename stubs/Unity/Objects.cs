@@ -56,7 +56,6 @@ namespace UnityEngine
         internal bool isAsset;
 
         public int layer;
-        public string tag = "Untagged";
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
 
@@ -168,7 +167,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 
         public override string name
         {

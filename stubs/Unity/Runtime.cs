@@ -76,8 +76,8 @@ namespace UnityEngine
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
-        public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
+        public int width, height;
+        public override string ToString() => width + " x " + height;
     }
 
     public static class Screen
@@ -95,9 +95,9 @@ namespace UnityEngine
         /// <summary>The display's modes; the host may set its own list.</summary>
         public static Resolution[] resolutions = new[]
         {
-            new Resolution { width = 1280, height = 720, refreshRate = 60 },
-            new Resolution { width = 1920, height = 1080, refreshRate = 60 },
-            new Resolution { width = 2560, height = 1440, refreshRate = 60 },
+            new Resolution { width = 1280, height = 720 },
+            new Resolution { width = 1920, height = 1080 },
+            new Resolution { width = 2560, height = 1440 },
         };
 
         public static void SetResolution(int width, int height, bool fullscreen)

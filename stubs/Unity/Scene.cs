@@ -149,7 +149,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name);
             copy.layer = source.layer;
-            copy.tag = source.tag;
             if (source.transform.GetType() != typeof(Transform))
             {
                 copy.AddComponent(source.transform.GetType());
@@ -396,7 +395,6 @@ namespace UnityEngine
         public static float FixedStep = 1f / 60f;
         public static bool PointerOverUi;
         public static bool QuitRequested { get; internal set; }
-        public static int FrameCount => Scene.frameCount;
 
         /// <summary>Builds a scene: objects made in the action get Awake and OnEnable after it, once their fields are set.</summary>
         public static void BuildScene(Action build)

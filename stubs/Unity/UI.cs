@@ -55,6 +55,7 @@ namespace UnityEngine.EventSystems
 
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
@@ -117,17 +118,25 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
+        public class SliderEvent : UnityEvent<float> { }
+
         float current;
         public float minValue;
         public float maxValue = 1;
         public RectTransform fillRect;
+        public SliderEvent onValueChanged = new SliderEvent();
 
         public float value
         {
             get => current;
             set
             {
-                current = Mathf.Clamp(value, minValue, maxValue);
+                float clamped = Mathf.Clamp(value, minValue, maxValue);
+                if (current != clamped)
+                {
+                    current = clamped;
+                    onValueChanged.Invoke(clamped);
+                }
             }
         }
     }

@@ -56,6 +56,7 @@ namespace UnityEngine
             bool wasActive = gameObject.activeInHierarchy;
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
+            Vector3 worldScale = lossyScale;
             DetachFromParent();
             parentTransform = newParent;
             newParent?.children.Add(this);
@@ -63,6 +64,8 @@ namespace UnityEngine
             {
                 position = worldPosition;
                 rotation = worldRotation;
+                Vector3 parentScale = newParent == null ? Vector3.one : newParent.lossyScale;
+                localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
             }
             if (wasActive && !gameObject.activeInHierarchy)
             {
@@ -132,11 +135,9 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
 
-        internal Vector3 Min => transform.position + center - Vector3.Scale(size, Abs(transform.lossyScale)) * 0.5f;
-        internal Vector3 Max => transform.position + center + Vector3.Scale(size, Abs(transform.lossyScale)) * 0.5f;
+        internal Vector3 Min => transform.position - Abs(transform.lossyScale) * 0.5f;
+        internal Vector3 Max => transform.position + Abs(transform.lossyScale) * 0.5f;
 
         static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
 
