@@ -236,6 +236,10 @@ namespace Tests
             Quest quest = deva.IdentityData.Quests[0];
             Assert.Equal(("1", "1", "The Beginner's Bridge"), (quest.Chapter, quest.Page, quest.Title));
             Assert.Equal("Answer Deva, then walk to the gate.", quest.Summary);
+            Assert.Equal(2, quest.task.Count);
+            Quest_Task_Action lines = quest.task[0].task_Dailogue_Interaction.Avatar_Text_Line;
+            Assert.Equal(DevaLines, new[] { lines.Good, lines.Neutral, lines.Evil }.SelectMany(a => new[] { a.Lawful[0], a.Neutral[0], a.Chaotic[0] }));
+            Assert.Equal(new[] { "W", "D" }, quest.task[1].keyCode_listener.taskActionKeys.Select(k => k.keyToBePressed));
         }
 
         [Fact]
@@ -249,38 +253,33 @@ namespace Tests
             Assert.Empty(Npcs);
         }
 
-        /// <summary>
-        /// A first session installs Deva and saves on quit; the prefs are then read back from their
-        /// file, as a new process would, and a second session starts.
-        /// </summary>
-        void InstallDevaThenRestart()
+        [Fact]
+        public void Saved_npcs_load_back_on_the_next_check_and_the_update_rebuilds_their_tasks()
         {
+            // A first session installs Deva and saves on quit; the prefs are then read back from
+            // their file, as a new process would, and a second session starts.
             StartOnline();
             Assert.True(EngineHost.RunUntil(() => Npcs.ContainsKey("Deva") && Npcs["Deva"].IdentityData.Quests.Count == 1, 1000));
             Application.Quit();
             EngineHost.UnloadScene();
             PlayerPrefs.Folder = PrefsFolder;
+            Log.Clear();
 
             StartOnline();
-        }
-
-        [Fact]
-        public void Saved_npcs_load_back_on_the_next_check_and_the_update_rebuilds_their_tasks()
-        {
-            InstallDevaThenRestart();
             Assert.True(Npcs.ContainsKey("Deva"));
+            Assert.Equal(2, Npcs["Deva"].IdentityData.Quests[0].task.Count);
 
-            Assert.True(EngineHost.RunUntil(() => Npcs["Deva"].IdentityData.Quests[0].task.Count == 2, 1000));
+            Assert.True(EngineHost.RunUntil(() => Log.Contains("Updating Existing Quest"), 1000));
             List<Task> tasks = Npcs["Deva"].IdentityData.Quests[0].task;
-            Quest_Task_Action lines = tasks[0].task_Dailogue_Interaction.Avatar_Text_Line;
-            Assert.Equal(DevaLines, new[] { lines.Good, lines.Neutral, lines.Evil }.SelectMany(a => new[] { a.Lawful[0], a.Neutral[0], a.Chaotic[0] }));
+            Assert.Equal(2, tasks.Count);
+            Assert.Equal(DevaLines[0], tasks[0].task_Dailogue_Interaction.Avatar_Text_Line.Good.Lawful[0]);
             Assert.Equal(new[] { "W", "D" }, tasks[1].keyCode_listener.taskActionKeys.Select(k => k.keyToBePressed));
         }
 
         [Fact]
         public void The_online_intro_types_one_of_devas_lines()
         {
-            InstallDevaThenRestart();
+            StartOnline();
 
             Assert.True(EngineHost.RunUntil(() => scene.Ui._AutoTyper.doneTyping, 3000));
 

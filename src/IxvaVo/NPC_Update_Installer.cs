@@ -118,6 +118,30 @@ namespace IxvaVo {
 
                  
 
+                // A new quest is created from the reply only when the NPC has no quests at all.
+                // It is created before the loop, so the loop below fills its tasks from this reply.
+                if (Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary[Launcher_Update_Manager._Script.currentUpdate_Target_ID].IdentityData.Quests.Count ==0) {
+                    GameContent.Quest q = new GameContent.Quest() {
+                        Chapter = npcQuestDoc_Id.Trim().Split('.')[0],
+
+                        Page = npcQuestDoc_Id.Trim().Split('.')[1],
+
+                        Title = e.data()["title"].str,
+
+                        Lore = e.data()["lore"].str,
+
+                        Summary = e.data()["summary"].str,
+
+                        task = new List<GameContent.Task>(),
+                         
+                    
+                    };
+
+                
+                    Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary[Launcher_Update_Manager._Script.currentUpdate_Target_ID].IdentityData.Quests.Add(q);
+                    
+                }
+
                 for (int i = 0; i < Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary[Launcher_Update_Manager._Script.currentUpdate_Target_ID].IdentityData.Quests.Count; i++) {
                     Launcher_Update_Manager._Script.Write("UpdatingNPC Quest");
                     // Builds the match key, for example Chapter "2" and Page "5" give "2.5".
@@ -234,27 +258,6 @@ namespace IxvaVo {
                     }
                 }
 
-                // A new quest is created from the reply only when the NPC has no quests at all.
-                // Its tasks are not filled here.
-                if (Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary[Launcher_Update_Manager._Script.currentUpdate_Target_ID].IdentityData.Quests.Count ==0) {
-                    GameContent.Quest q = new GameContent.Quest() {
-                        Chapter = npcQuestDoc_Id.Trim().Split('.')[0],
-
-                        Page = npcQuestDoc_Id.Trim().Split('.')[1],
-
-                        Title = e.data()["title"].str,
-
-                        Lore = e.data()["lore"].str,
-
-                        Summary = e.data()["summary"].str,
-                         
-                    
-                    };
-
-                
-                    Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary[Launcher_Update_Manager._Script.currentUpdate_Target_ID].IdentityData.Quests.Add(q);
-                    
-                }
             }
         }
 
