@@ -11,6 +11,7 @@ using Example;
 using GameServerStandIn;
 using IxvaVo;
 using IxvaVo.GameContent;
+using MelvoLor;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
@@ -29,7 +30,7 @@ namespace Tests
             "You will obey the bridge's rules, spirit.", "Another spirit. Try not to fall.", "Fall or cross, spirit, I do not care.",
         };
 
-        GameScene StartOnline(string name = "Aria", int udpPort = 0)
+        GameScene StartOnline(string name = "Aria", int udpPort = 0, bool firstFrame = true)
         {
             scene = GameScene.Build(new OnlineOptions
             {
@@ -41,6 +42,13 @@ namespace Tests
                 Zone = 1,
                 Section = 3,
             });
+            if (!firstFrame)
+            {
+                return scene;
+            }
+            // In the game, the launcher's version check is answered before the game scene starts.
+            FieldInfo received = typeof(DratelinNet_TCP_Component).GetField("received", BindingFlags.Instance | BindingFlags.NonPublic);
+            SpinWait.SpinUntil(() => !((ConcurrentQueue<string>)received.GetValue(Dratelin_Net._Script.tcpComponent)).IsEmpty, 5000);
             EngineHost.Frame();
             return scene;
         }
@@ -265,7 +273,8 @@ namespace Tests
             PlayerPrefs.Folder = PrefsFolder;
             Log.Clear();
 
-            StartOnline();
+            // Check_GameVersion loads the save before the first frame, and the update comes after it.
+            StartOnline(firstFrame: false);
             Assert.True(Npcs.ContainsKey("Deva"));
             Assert.Equal(2, Npcs["Deva"].IdentityData.Quests[0].task.Count);
 

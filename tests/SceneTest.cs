@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using IxvaVo;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -22,6 +23,13 @@ namespace Tests
         /// Every message the game logged during the test.
         /// </summary>
         protected readonly List<string> Log = new List<string>();
+
+        static SceneTest()
+        {
+            // The game's network loops wait on Task.Delay, whose timers fire on the thread pool;
+            // the test host keeps pool threads busy at times, so more threads keep those waits short.
+            ThreadPool.SetMinThreads(8, 8);
+        }
 
         protected SceneTest()
         {
