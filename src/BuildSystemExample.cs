@@ -44,9 +44,8 @@ public class BuildSystemExample : MonoBehaviour
     }
 
     /// <summary>
-    /// Snaps to the nearest multiple of gridSize for positive values: 1.3 gives remainder 0.3,
-    /// which is above 0.25, so the result is 1.5. For negatives the remainder is negative, so the
-    /// value rounds toward zero.
+    /// Snaps to the nearest multiple of gridSize: 1.3 gives remainder 0.3, which is above 0.25, so
+    /// the result is 1.5. For negatives the remainder is negative, so -1.3 gives -1.5.
     /// </summary>
     float RoundToNearestGrid(float pos)
     {
@@ -55,6 +54,8 @@ public class BuildSystemExample : MonoBehaviour
 
         if (xDif > (gridSize / 2))
             pos += gridSize;
+        else if (xDif < -(gridSize / 2))
+            pos -= gridSize;
 
         return pos;
     }

@@ -33,32 +33,42 @@ public class GameSettingsCanvas : MonoBehaviour
     public GameSettings gameSettings;
 
     /// <summary>
-    /// Runs on every enable, so listeners and dropdown options are added again each time, giving
-    /// duplicate calls and entries.
+    /// Runs on every enable; OnDisable removes the listeners and the option list is cleared, so
+    /// nothing is added twice.
     /// </summary>
     void OnEnable()
     {
         gameSettings = new GameSettings();
 
-        // All six handlers hang off the fullscreen toggle, so one toggle change reapplies every
-        // setting.
+        // Each control applies its own setting.
         fullscreenToggle.onValueChanged.AddListener(delegate { OnFullScreenToggle(); });
-        fullscreenToggle.onValueChanged.AddListener(delegate { OnResolutionChange(); });
+        resolutionDropdown.onValueChanged.AddListener(delegate { OnResolutionChange(); });
 
-        fullscreenToggle.onValueChanged.AddListener(delegate { OnTextureQualityChange(); });
-        fullscreenToggle.onValueChanged.AddListener(delegate { OnAntialiasingChange(); });
-        fullscreenToggle.onValueChanged.AddListener(delegate { OnVSyncChange(); });
+        textureQualityDropdown.onValueChanged.AddListener(delegate { OnTextureQualityChange(); });
+        antialiasingDropdown.onValueChanged.AddListener(delegate { OnAntialiasingChange(); });
+        vSyncDropdown.onValueChanged.AddListener(delegate { OnVSyncChange(); });
 
-        fullscreenToggle.onValueChanged.AddListener(delegate { OnMusicVolumeChange(); });
+        musicVolumeSlider.onValueChanged.AddListener(delegate { OnMusicVolumeChange(); });
 
         // Dropdown index lines up with this array only while the option list is empty before the
         // loop.
         resolutions = Screen.resolutions;
+        resolutionDropdown.options.Clear();
 
         foreach (Resolution resolution in resolutions)
         {
             resolutionDropdown.options.Add(new Dropdown.OptionData(resolution.ToString()));
         }
+    }
+
+    void OnDisable()
+    {
+        fullscreenToggle.onValueChanged.RemoveAllListeners();
+        resolutionDropdown.onValueChanged.RemoveAllListeners();
+        textureQualityDropdown.onValueChanged.RemoveAllListeners();
+        antialiasingDropdown.onValueChanged.RemoveAllListeners();
+        vSyncDropdown.onValueChanged.RemoveAllListeners();
+        musicVolumeSlider.onValueChanged.RemoveAllListeners();
     }
 
     public void OnFullScreenToggle()

@@ -92,19 +92,19 @@ public struct Game_Settings_Graphic_Menu_Panel : iMenu_Ui_Panel
     }
 
     /// <summary>
-    /// Always switches to 1920x1080, dropping the chosen resolution. A mode other than
-    /// FullScreenWindow, such as exclusive fullscreen, counts as windowed and goes fullscreen.
+    /// Flips the mode, keeping the current resolution. A mode other than FullScreenWindow, such as
+    /// exclusive fullscreen, counts as windowed and goes fullscreen.
     /// </summary>
     public void OnFullScreenToggle()
     {
         if (Screen.fullScreenMode == FullScreenMode.FullScreenWindow)
-            Screen.SetResolution(1920, 1080, false);
+            Screen.SetResolution(Screen.width, Screen.height, false);
         else
-            Screen.SetResolution(1920, 1080, true);
+            Screen.SetResolution(Screen.width, Screen.height, true);
 
-        // Syncs the toggle with the screen state, which can raise the toggle's value-changed event
-        // again.
-        fullscreenToggle.isOn = Screen.fullScreen;
+        // The screen switches only when the frame ends, so the toggle follows the mode asked for,
+        // which the unchanged mode still tells.
+        fullscreenToggle.isOn = Screen.fullScreenMode != FullScreenMode.FullScreenWindow;
     }
 
     public void OnResolutionChange()

@@ -37,11 +37,10 @@ public class MapGenerator : MonoBehaviour
             {
                 Vector3 tilePosition = new Vector3(-mapSize.x / 2 + 0.5f + y + transform.position.x, 0 + transform.position.y, -mapSize.y / 2 + 0.5f + x + transform.position.z);
 
-                Transform newTile = Instantiate(tilePrefab, tilePosition, Quaternion.Euler(Vector3.right));
+                Transform newTile = Instantiate(tilePrefab, tilePosition, Quaternion.Euler(Vector3.right * 90));
 
-                // Scale is set to Outline_Percent, replacing the prefab scale; it is not the gap
-                // between tiles.
-                newTile.localScale = Vector3.one * (Outline_Percent);
+                // Outline_Percent is the share of each tile left as a gap to its neighbours.
+                newTile.localScale = Vector3.one * (1 - Outline_Percent);
                 newTile.SetParent(transform);
             }
         }

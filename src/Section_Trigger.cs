@@ -36,11 +36,12 @@ public class Section_Trigger : MonoBehaviour
                 {
                     if (Zone1Manager._Script == null || GameWorld._Script == null || GameWorld._Script.DataBase == null || GameWorld._Script.DataBase.GameWorld_NPCEntities_Dictionary.ContainsKey("Deva") == false)
                     {
-                        // If GameWorld._Script or its DataBase is null, this loop throws.
-                        foreach (KeyValuePair<string, Entity> entity in GameWorld._Script.DataBase.GameWorld_NPCEntities_Dictionary)
-                        {
-                            print(entity.Value.IdentityData.NAME + "is not saved. Check [Launcher_Update_Manager] to ensure data are being saved and loaded properly");
-                        }
+                        // With no game world or database there is nothing to list.
+                        if (GameWorld._Script != null && GameWorld._Script.DataBase != null)
+                            foreach (KeyValuePair<string, Entity> entity in GameWorld._Script.DataBase.GameWorld_NPCEntities_Dictionary)
+                            {
+                                print(entity.Value.IdentityData.NAME + "is not saved. Check [Launcher_Update_Manager] to ensure data are being saved and loaded properly");
+                            }
                     }
 
                     return;
@@ -76,9 +77,9 @@ public class Section_Trigger : MonoBehaviour
 
                 if (distance < 1.0f)
                 {
-                    // Indexes without ContainsKey, so this throws if the device user is not
-                    // registered.
-                    GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID].GetComponent<GlobalUser>()._NetworkCamera.gameObject.SetActive(true);
+                    // The network camera comes back only when the device user is registered.
+                    if (GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey(GameWorld._Script.DeviceUser_PublicID))
+                        GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID].GetComponent<GlobalUser>()._NetworkCamera.gameObject.SetActive(true);
                     cutSceneCamera.gameObject.SetActive(false);
                 }
 

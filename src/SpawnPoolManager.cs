@@ -51,12 +51,13 @@ public class SpawnPoolManager : MonoBehaviour
         if (poolDictionary.ContainsKey(poolKey))
         {
             // Round-robin: takes the oldest object and queues it again at the back, so with N
-            // objects the (N+1)th reuse moves the first again. Objects stay inactive here. Dequeue
-            // throws on an empty queue.
+            // objects the (N+1)th reuse moves the first again and shows it. Dequeue throws on an
+            // empty queue.
             GameObject objectToReuse = poolDictionary[poolKey].Dequeue();
 
             objectToReuse.transform.position = position;
             objectToReuse.transform.rotation = rotation;
+            objectToReuse.SetActive(true);
     
             poolDictionary[poolKey].Enqueue(objectToReuse);
         }

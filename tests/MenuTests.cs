@@ -181,33 +181,39 @@ namespace Tests
         {
             StartGame();
             Screen.SetResolution(800, 600, false);
+            EngineHost.Frame();
             TMP_Dropdown resolution = Ui._Settings_Menu_Panel.Graphic_SubMenu.resolutionDropdown;
             (int width, int height)[] sizes = { (640, 480), (1280, 720), (1920, 1080), (2560, 1440), (3840, 2160), (7680, 4320) };
 
             for (int i = sizes.Length - 1; i >= 0; i--)
             {
                 resolution.value = i;
+                EngineHost.Frame();
                 Assert.Equal(sizes[i], (Screen.width, Screen.height));
                 Assert.False(Screen.fullScreen);
             }
 
             resolution.options.Add(new TMP_Dropdown.OptionData("QHD"));
             resolution.value = 6;
+            EngineHost.Frame();
             Assert.Equal((640, 480), (Screen.width, Screen.height));
         }
 
         [Fact]
-        public void The_fullscreen_toggle_flips_the_mode_at_full_hd_and_follows_the_screen()
+        public void The_fullscreen_toggle_flips_the_mode_keeping_the_resolution_and_keeps_its_new_value()
         {
             StartGame();
             Toggle toggle = Ui._Settings_Menu_Panel.Graphic_SubMenu.fullscreenToggle;
-            bool wasFullScreen = Screen.fullScreen;
+            bool wasFullScreen = toggle.isOn;
+            Screen.SetResolution(1280, 720, wasFullScreen);
+            EngineHost.Frame();
 
-            toggle.isOn = !toggle.isOn;
+            toggle.isOn = !wasFullScreen;
+            Assert.Equal(!wasFullScreen, toggle.isOn);
+            EngineHost.Frame();
 
             Assert.Equal(!wasFullScreen, Screen.fullScreen);
-            Assert.Equal((1920, 1080), (Screen.width, Screen.height));
-            Assert.Equal(Screen.fullScreen, toggle.isOn);
+            Assert.Equal((1280, 720), (Screen.width, Screen.height));
         }
 
         [Fact]
@@ -284,7 +290,7 @@ namespace Tests
         }
 
         [Fact]
-        public void The_settings_canvas_lists_the_resolutions_and_a_toggle_change_applies_all_six_settings()
+        public void The_settings_canvas_lists_the_resolutions_once_and_each_control_applies_its_setting()
         {
             GameSettingsCanvas canvas = null;
             AudioSource music = null;
@@ -300,25 +306,29 @@ namespace Tests
                 canvas.musicVolumeSlider = new GameObject("Music Volume").AddComponent<Slider>();
                 canvas.MusicSource = music = new GameObject("Music").AddComponent<AudioSource>();
             });
+            canvas.gameObject.SetActive(false);
+            canvas.gameObject.SetActive(true);
             Screen.SetResolution(800, 600, false);
-            canvas.fullscreenToggle.isOn = false;
+            EngineHost.Frame();
 
             Assert.Equal(Array.ConvertAll(Screen.resolutions, r => r.ToString()), canvas.resolutionDropdown.options.ConvertAll(o => o.text).ToArray());
 
-            canvas.resolutionDropdown.value = 1;
-            canvas.textureQualityDropdown.value = 2;
-            canvas.antialiasingDropdown.value = 2;
-            canvas.vSyncDropdown.value = 0;
-            canvas.musicVolumeSlider.value = 0.25f;
             canvas.fullscreenToggle.isOn = true;
+            EngineHost.Frame();
+            canvas.resolutionDropdown.value = 2;
+            canvas.textureQualityDropdown.value = 3;
+            canvas.antialiasingDropdown.value = 1;
+            canvas.vSyncDropdown.value = 2;
+            canvas.musicVolumeSlider.value = 0.25f;
+            EngineHost.Frame();
 
             Assert.True(Screen.fullScreen);
-            Assert.Equal((Screen.resolutions[1].width, Screen.resolutions[1].height), (Screen.width, Screen.height));
-            Assert.Equal(2, QualitySettings.masterTextureLimit);
-            Assert.Equal(4, QualitySettings.antiAliasing);
-            Assert.Equal(0, QualitySettings.vSyncCount);
+            Assert.Equal((Screen.resolutions[2].width, Screen.resolutions[2].height), (Screen.width, Screen.height));
+            Assert.Equal(3, QualitySettings.masterTextureLimit);
+            Assert.Equal(2, QualitySettings.antiAliasing);
+            Assert.Equal(2, QualitySettings.vSyncCount);
             Assert.Equal(0.25f, music.volume);
-            Assert.Equal(4, canvas.gameSettings.antialiasing);
+            Assert.Equal(2, canvas.gameSettings.antialiasing);
         }
 
         static Dropdown Choices(string name, int count)

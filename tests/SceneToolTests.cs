@@ -50,6 +50,7 @@ namespace Tests
 
         [Theory]
         [InlineData(1.3f, true, 0, 1.5f, 1.0f, 2.0f)]
+        [InlineData(-1.3f, true, 0, -1.5f, 1.0f, 2.0f)]
         [InlineData(1.3f, false, 0, 1.3f, 0.4f, 2.2f)]
         [InlineData(1.3f, true, 3, 0, 0, 0)]
         public void The_build_preview_follows_the_cursor_hit_on_its_layers_snapped_when_the_grid_is_on(float cameraX, bool grid, int groundLayer, float x, float y, float z)
@@ -158,7 +159,8 @@ namespace Tests
             Assert.Equal(8, tiles.Length);
             Assert.Equal(new[] { 8.5f, 8.5f, 9.5f, 9.5f, 10.5f, 10.5f, 11.5f, 11.5f }, tiles.Select(t => t.position.x));
             Assert.Equal(new[] { 19.5f, 20.5f }, tiles.Select(t => t.position.z).Distinct().OrderBy(v => v));
-            Assert.All(tiles, t => Assert.Equal(new Vector3(0.1f, 0.1f, 0.1f), t.lossyScale));
+            Assert.All(tiles, t => Assert.Equal(new Vector3(0.9f, 0.9f, 0.9f), t.lossyScale));
+            Assert.All(tiles, t => Assert.Equal(0, Vector3.Distance(new Vector3(0, -1, 0), t.forward), 4));
         }
 
         [Fact]
@@ -198,6 +200,7 @@ namespace Tests
             }
 
             Assert.Equal(new[] { 4f, 2f, 3f }, copies.Select(c => c.transform.position.x));
+            Assert.All(copies, c => Assert.True(c.activeSelf));
             Assert.Same(copies[0], pools[prefab.GetInstanceID()].Last());
         }
 

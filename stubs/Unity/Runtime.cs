@@ -84,12 +84,14 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static FullScreenMode fullScreenMode = FullScreenMode.FullScreenWindow;
+        public static FullScreenMode fullScreenMode { get; private set; } = FullScreenMode.FullScreenWindow;
+        static (int width, int height, FullScreenMode mode) pending = (width, height, fullScreenMode);
 
+        /// <summary>As in Unity, a switch asked for here happens when the current frame ends.</summary>
         public static bool fullScreen
         {
             get => fullScreenMode != FullScreenMode.Windowed;
-            set => fullScreenMode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
+            set => pending.mode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
         }
 
         /// <summary>The display's modes; the host may set its own list.</summary>
@@ -100,12 +102,15 @@ namespace UnityEngine
             new Resolution { width = 2560, height = 1440 },
         };
 
+        /// <summary>As in Unity, the switch happens when the current frame ends.</summary>
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width;
-            Screen.height = height;
+            pending.width = width;
+            pending.height = height;
             fullScreen = fullscreen;
         }
+
+        internal static void EndFrame() => (width, height, fullScreenMode) = pending;
     }
 
     public static class QualitySettings

@@ -444,6 +444,7 @@ namespace UnityEngine
             finally
             {
                 Input.EndFrame();
+                Screen.EndFrame();
                 SynchronizationContext.SetSynchronizationContext(previous);
             }
         }
@@ -484,6 +485,7 @@ namespace UnityEngine
             QuitRequested = false;
             PointerOverUi = false;
             Input.Reset();
+            Screen.EndFrame();
             Cursor.visible = true;
             Cursor.lockState = CursorLockMode.None;
         }
