@@ -279,6 +279,33 @@ namespace Tests
             Assert.Null(intro.GuardianEmber_TutorialText8);
         }
 
+        [Fact]
+        public void Singletons_keep_their_first_instance_when_re_enabled_or_joined_by_a_second()
+        {
+            GameScene scene = GameScene.Build();
+            DialoguePanel_GameObjectContainer dialogue = new GameObject("Dialogue").AddComponent<DialoguePanel_GameObjectContainer>();
+            Zone1_Intro_DialogueTemplate intro = new GameObject("Intro").AddComponent<Zone1_Intro_DialogueTemplate>();
+            foreach (GameObject holder in new[] { scene.Ui.gameObject, dialogue.gameObject, intro.gameObject })
+            {
+                holder.SetActive(false);
+                holder.SetActive(true);
+            }
+            new GameObject("Dialogue 2").AddComponent<DialoguePanel_GameObjectContainer>();
+            new GameObject("Intro 2").AddComponent<Zone1_Intro_DialogueTemplate>();
+            EngineHost.Frame();
+
+            Kept(scene.Ui, UiManager._Script);
+            Kept(scene.Ui.GetComponent<Text_AutoTyper>(), Text_AutoTyper._Script);
+            Kept(dialogue, DialoguePanel_GameObjectContainer._Script);
+            Kept(intro, Zone1_Intro_DialogueTemplate._Script);
+        }
+
+        static void Kept<T>(T first, T current) where T : Object
+        {
+            Assert.Same(first, current);
+            Assert.False(current == null);
+        }
+
         static Task_KeyCode_Listener_Type_Action KeyTask(int isPasscodeArray) => new Task_KeyCode_Listener_Type_Action
         {
             isPasscodeArray = isPasscodeArray,

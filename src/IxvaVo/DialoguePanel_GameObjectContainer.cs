@@ -9,15 +9,14 @@ namespace IxvaVo {
         public Text DialoguePanel_1_SpaceBarText;
 
         /// <summary>
-        /// First enabled instance becomes the shared instance; a later one destroys the current
-        /// shared instance.
+        /// First enabled instance becomes the shared instance; a later one destroys itself.
         /// </summary>
         private void OnEnable() {
             if (_Script == null) {
                 _Script = this;
             }
-            else {
-                Destroy(_Script);
+            else if (_Script != this) {
+                Destroy(this);
             }
 
         }

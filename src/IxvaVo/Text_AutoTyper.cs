@@ -19,8 +19,7 @@ namespace IxvaVo
         public int colorSpeed;
 
         /// <summary>
-        /// Keeps the first enabled instance as the shared instance; a later one destroys the
-        /// existing shared instance rather than itself.
+        /// Keeps the first enabled instance as the shared instance; a later one destroys itself.
         /// </summary>
         private void OnEnable()
         {
@@ -28,9 +27,9 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
 
         }

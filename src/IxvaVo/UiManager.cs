@@ -63,8 +63,7 @@ namespace IxvaVo
         private bool lockMouseCursor;
 
         /// <summary>
-        /// A second instance destroys the component already stored in _Script, not itself, and
-        /// _Script keeps pointing at the destroyed component.
+        /// The first instance is kept in _Script; a second instance destroys itself.
         /// </summary>
         private void OnEnable()
         {
@@ -72,9 +71,9 @@ namespace IxvaVo
             {
                 _Script = this;
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
         }
 

@@ -97,8 +97,8 @@ namespace IxvaVo
 
 
         /// <summary>
-        /// Unlike the other singletons, a second instance destroys the existing _Script component
-        /// instead of disabling itself, and does not take over _Script.
+        /// Unlike the other singletons, which disable a second instance, a second instance
+        /// destroys itself.
         /// </summary>
         private void OnEnable()
         {
@@ -107,9 +107,9 @@ namespace IxvaVo
                 _Script = this;
 
             }
-            else
+            else if (_Script != this)
             {
-                Destroy(_Script);
+                Destroy(this);
             }
         }
 
