@@ -237,7 +237,10 @@ namespace Tests
         {
             StartOnline("Bram");
 
-            Assert.True(EngineHost.RunUntil(() => Npcs.ContainsKey("Deva") && Npcs["Deva"].IdentityData.Quests.Count == 1, 1000));
+            Assert.True(EngineHost.RunUntil(() => Npcs.ContainsKey("Orin") && Npcs["Orin"].IdentityData.Quests.Count == 1, 1000));
+            Quest orinsQuest = Npcs["Orin"].IdentityData.Quests[0];
+            Assert.Equal(("1", "2"), (orinsQuest.Chapter, orinsQuest.Page));
+            Assert.Equal(new[] { "W" }, orinsQuest.task[0].keyCode_listener.taskActionKeys.Select(k => k.keyToBePressed));
 
             Entity deva = Npcs["Deva"];
             Assert.Equal("NPC", deva.IdentityData.TYPE);
@@ -269,6 +272,8 @@ namespace Tests
             StartOnline();
             Assert.True(EngineHost.RunUntil(() => Npcs.ContainsKey("Deva") && Npcs["Deva"].IdentityData.Quests.Count == 1, 1000));
             Application.Quit();
+            FieldInfo listeners = typeof(DratelinNet_TCP_Component).GetField(nameof(DratelinNet_TCP_Component.OnMelvoLorMessageReceived), BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.Null(listeners.GetValue(Dratelin_Net._Script.tcpComponent));
             EngineHost.UnloadScene();
             PlayerPrefs.Folder = PrefsFolder;
             Log.Clear();
@@ -277,12 +282,29 @@ namespace Tests
             StartOnline(firstFrame: false);
             Assert.True(Npcs.ContainsKey("Deva"));
             Assert.Equal(2, Npcs["Deva"].IdentityData.Quests[0].task.Count);
+            Assert.Equal(DevaLines[0], Npcs["Deva"].IdentityData.Quests[0].task[0].task_Dailogue_Interaction.Avatar_Text_Line.Good.Lawful[0]);
 
             Assert.True(EngineHost.RunUntil(() => Log.Contains("Updating Existing Quest"), 1000));
             List<Task> tasks = Npcs["Deva"].IdentityData.Quests[0].task;
             Assert.Equal(2, tasks.Count);
             Assert.Equal(DevaLines[0], tasks[0].task_Dailogue_Interaction.Avatar_Text_Line.Good.Lawful[0]);
             Assert.Equal(new[] { "W", "D" }, tasks[1].keyCode_listener.taskActionKeys.Select(k => k.keyToBePressed));
+        }
+
+        [Fact]
+        public void Quitting_without_the_network_still_saves()
+        {
+            // As in a game that never made the network object.
+            Dratelin_Net._Script = null;
+            GameScene.Build();
+            Launcher_Update_Manager launcher = new GameObject("Launcher_Update_Manager").AddComponent<Launcher_Update_Manager>();
+            launcher.gameWorld_Dictionaries = ScriptableObject.CreateInstance<GameWorld_Dictionaries>();
+            launcher.Check_GameVersion();
+            EngineHost.Frame();
+
+            Application.Quit();
+
+            Assert.Contains("SAVED GAME DATA", Log);
         }
 
         [Fact]

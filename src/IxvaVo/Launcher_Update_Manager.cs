@@ -9,9 +9,9 @@ namespace IxvaVo {
     public class Launcher_Update_Manager : MonoBehaviour
     {
         /// <summary>
-        /// Held as a struct field, so assigning a new value replaces all installer state at once.
+        /// Assigning a new installer replaces all installer state at once.
         /// </summary>
-        public NPC_Update_Installer npc_Update_Installer;
+        public NPC_Update_Installer npc_Update_Installer = new NPC_Update_Installer();
 
          [Tooltip("Id of Npc that is being updated")]
         [ReadOnly_Utility] public string currentUpdate_Target_ID;
@@ -245,11 +245,13 @@ namespace IxvaVo {
 
         #region Game Wind up
         /// <summary>
-        /// Unsubscribes both listeners, then saves.
+        /// Unsubscribes both listeners when the network exists, then saves.
         /// </summary>
         private void OnApplicationQuit() {
-            npc_Update_Installer.UnSubscribe();
-            Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= Tcp_Callback_Listener;
+            if (Dratelin_Net._Script != null) {
+                npc_Update_Installer.UnSubscribe();
+                Dratelin_Net._Script.tcpComponent.OnMelvoLorMessageReceived -= Tcp_Callback_Listener;
+            }
             Save_Game_Data();
         }
         #endregion

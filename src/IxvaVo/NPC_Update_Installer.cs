@@ -8,11 +8,11 @@ using Utility = MelvoLor.Utility;
 namespace IxvaVo {
 
     /// <summary>
-    /// Holds installer state for one update run. As a struct, every assignment copies all of these
-    /// flags.
+    /// Holds installer state for one update run. As a class, the TCP listener and the coroutine
+    /// work on this same instance, so UnSubscribe removes the handler Set_Default_Values added.
     /// </summary>
     [Serializable]
-    public struct NPC_Update_Installer
+    public class NPC_Update_Installer
     {
         [Utility.ReadOnly_Utility] public bool questExists;
 
@@ -26,6 +26,12 @@ namespace IxvaVo {
         [Utility.ReadOnly_Utility] public bool isCharacter_Body_Movement_Stat_Loaded;
 
         public bool isInstalling_Updating;
+
+        /// <summary>
+        /// The NPCs whose documents were requested, in request order; the replies come back in
+        /// the same order.
+        /// </summary>
+        Queue<string> requested_NPC_IDs = new Queue<string>();
 
         /// <summary>
         /// Subscribes the listener to TCP messages. Call it once per instance and pair it with
@@ -52,10 +58,10 @@ namespace IxvaVo {
             if (e.data()["update"] != null && e.data()["update"]["NPC_IDs"] != null && Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary!=null) {
                 for (int i = 0; i < e.data()["update"]["NPC_IDs"].Count; i++) {
                     string npcId = e.data()["update"]["NPC_IDs"][i].str;
-                    // This is overwritten for each ID, so after the loop it holds the last one.
-                    // The callback files every reply under whatever ID it holds when the reply
-                    // arrives.
+                    // This is overwritten for each ID; the callback sets it again to the NPC
+                    // whose reply arrives.
                     Launcher_Update_Manager._Script.currentUpdate_Target_ID = npcId;
+                    requested_NPC_IDs.Enqueue(npcId);
 
                     Entity targetNpcEntity;
 
@@ -100,12 +106,17 @@ namespace IxvaVo {
         }
 
         /// <summary>
-        /// Handles "NPC_Data_Callback" replies for the current target NPC. A quest matches when its
+        /// Handles "NPC_Data_Callback" replies, each for the NPC requested first of those still
+        /// waiting, which becomes the current target NPC. A quest matches when its
         /// "Chapter.Page" equals the reply's "_id". On a match, the quest's tasks are rebuilt from
         /// the reply's "task" array.
         /// </summary>
         void TCP_Callback_Listener(string event_name, DratelinNetEvent_TCP e) {
             if (event_name == "NPC_Data_Callback") {
+                if (!requested_NPC_IDs.TryDequeue(out string npcId)) {
+                    return;
+                }
+                Launcher_Update_Manager._Script.currentUpdate_Target_ID = npcId;
 
                 // Replies are dropped when the target ID is not in the dictionary.
                 if (!Launcher_Update_Manager._Script.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary.ContainsKey(Launcher_Update_Manager._Script.currentUpdate_Target_ID)) {
@@ -243,9 +254,8 @@ namespace IxvaVo {
 
                  
                                  
-                                // The array size comes from "actions", while the elements are read
-                                // from "action"[k].
-                                _task.keyCode_listener.taskActionKeys = new GameContent.TaskActionKey[e.data()["task"][j]["actions"].Count];
+                                // One key for each element of "action".
+                                _task.keyCode_listener.taskActionKeys = new GameContent.TaskActionKey[e.data()["task"][j]["action"].Count];
                                 for (int k = 0; k < _task.keyCode_listener.taskActionKeys.Length; k++) {
                                     _task.keyCode_listener.taskActionKeys[k] = new GameContent.TaskActionKey {    
                                          keyToBePressed = e.data()["task"][j]["action"][k]["press"].str, 

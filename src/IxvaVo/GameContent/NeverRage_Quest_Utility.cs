@@ -47,11 +47,7 @@ namespace IxvaVo.GameContent
             public string QuestGiver_GameWorld_Reference_Name;
         } 
 
-    /// <summary>
-    /// Unity's serializer ignores this attribute on a type, so the struct is not saved or shown in
-    /// the Inspector on its account.
-    /// </summary>
-    [SerializeField]
+    [System.Serializable]
     public struct Task_Dailogue_Interaction
     {
         public Quest_Task_Action Avatar_Text_Line;
