@@ -390,7 +390,7 @@ namespace Tests
             Assert.Equal(CursorLockMode.None, Cursor.lockState);
 
             Ui._Mouse_Cursor.Show_or_Hide_Cursor();
-            Assert.False(Cursor.visible);
+            Assert.True(Cursor.visible);
 
             Ui._Mouse_Cursor.ShowMouseCursor();
             Assert.True(Cursor.visible);

@@ -209,14 +209,16 @@ namespace Tests
         }
 
         [Fact]
-        public void A_frame_number_out_of_order_is_reported_missing()
+        public void A_frame_number_out_of_order_is_reported_missing_and_the_expected_one_is_still_rendered()
         {
             using TestUdpServer udp = StartOnlineWithTestUdpServer();
 
-            udp.Send(GhostSnapshot(1, 1, 0));
-            udp.Send(GhostSnapshot(5, 1, 1));
+            udp.Send(GhostSnapshot(1, 1, 1));
+            udp.Send(GhostSnapshot(5, 1, 0));
 
             Assert.True(EngineHost.RunUntil(() => Log.Contains("2==> is Missing_and should be be requested"), 500));
+            udp.Send(GhostSnapshot(2, 1, 0));
+            Assert.True(EngineHost.RunUntil(() => scene.World.DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey("ghost"), 500));
         }
 
         [Fact]

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Example;
 using IxvaVo;
 using UnityEngine;
@@ -38,6 +40,32 @@ namespace Tests
             Assert.Equal(new[] { Mathf.Round(afterD.x * 1000) / 1000, Mathf.Round(afterD.y * 1000) / 1000, Mathf.Round(afterD.z * 1000) / 1000 }, FramePacket.pos);
             Assert.Equal(90, FramePacket.rot[1], 3);
             Assert.Equal(1, FramePacket.KB_HV[0]);
+        }
+
+        [Fact]
+        public void Inputs_fill_each_send_frame_to_four_before_the_next_and_none_is_dropped()
+        {
+            EngineHost.RunFrames(3);
+            FieldInfo sendQueue = typeof(DratelinNet_GameClient_IO_Manager).GetField("DeviceUser_Input_Udp_Send_Queue", BindingFlags.Instance | BindingFlags.NonPublic);
+            Queue<DratelinNet_Frame> frames = (Queue<DratelinNet_Frame>)sendQueue.GetValue(DeviceUser.thisGlobalUser._Network_Manager);
+            int queued = frames.Sum(f => f.Frame_Input_Sequence_Renderers.Count);
+
+            for (int i = 0; i < 9; i++)
+            {
+                DeviceUser.thisGlobalUser._Network_Manager.Emit_Unreliably_UserInput(new Dratelin_Net_Input_Sequence_Renderer());
+            }
+
+            Assert.Equal(queued + 9, frames.Sum(f => f.Frame_Input_Sequence_Renderers.Count));
+            Assert.All(frames.Take(frames.Count - 1), f => Assert.Equal(4, f.Frame_Input_Sequence_Renderers.Count));
+        }
+
+        [Fact]
+        public void Offline_sent_inputs_do_not_wait_for_acknowledgment()
+        {
+            EngineHost.RunUntil(() => false, 100);
+            FieldInfo awaiting = typeof(DratelinNet_GameClient_IO_Manager).GetField("Input_Frames_Awaiting_Acknowledgment", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            Assert.Empty((Queue<DratelinNet_Frame>)awaiting.GetValue(DeviceUser.thisGlobalUser._Network_Manager));
         }
 
         [Fact]

@@ -306,19 +306,20 @@ namespace Tests
             Assert.False(current == null);
         }
 
-        static Task_KeyCode_Listener_Type_Action KeyTask(int isPasscodeArray) => new Task_KeyCode_Listener_Type_Action
+        static Task_KeyCode_Listener_Type_Action KeyTask(int isPasscodeArray, params string[] keys) => new Task_KeyCode_Listener_Type_Action
         {
             isPasscodeArray = isPasscodeArray,
-            taskActionKeys = new[] { new TaskActionKey { keyToBePressed = "a" }, new TaskActionKey { keyToBePressed = "b" } },
+            taskActionKeys = keys.Select(k => new TaskActionKey { keyToBePressed = k }).ToArray(),
         };
 
         [Fact]
-        public void A_key_task_completes_when_every_key_is_pressed_and_a_reset_clears_them()
+        public void A_key_task_completes_when_every_key_is_pressed_in_order_and_a_reset_clears_them()
         {
-            Task_KeyCode_Listener_Type_Action task = KeyTask(0);
+            Task_KeyCode_Listener_Type_Action task = KeyTask(0, "a", "b", "b");
             Assert.Equal("task_incomplete", task.KeyCheck("b"));
+            Assert.Equal("task_incomplete", task.KeyCheck("a"));
             Assert.Equal("task_incomplete", task.KeyCheck("b"));
-            Assert.Equal("task_completed", task.KeyCheck("a"));
+            Assert.Equal("task_completed", task.KeyCheck("b"));
 
             task.Reset_Keys_Completion_Status_InArray();
             Assert.Equal("task_incomplete", task.KeyCheck("a"));
@@ -327,7 +328,7 @@ namespace Tests
         [Fact]
         public void A_non_passcode_key_task_never_completes()
         {
-            Task_KeyCode_Listener_Type_Action task = KeyTask(1);
+            Task_KeyCode_Listener_Type_Action task = KeyTask(1, "a", "b");
 
             Assert.Equal("task_incomplete", task.KeyCheck("a"));
             Assert.Equal("task_incomplete", task.KeyCheck("b"));

@@ -34,9 +34,8 @@ namespace IxvaVo
             {
                 AbilitiesMenuPanel.SetActive(true);
 
-                // Indexing the dictionary with a key that is not present throws rather than
-                // returning null, so this check only covers a stored null entry.
-                if(GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID] != null)
+                // Without a registered device user there are no icons to fill.
+                if(GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey(GameWorld._Script.DeviceUser_PublicID) && GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID] != null)
                 {
                     Barbarian_Class barbarian_ = GameWorld._Script.DataBase.GameWorld_UsersEntities_Dictionary[GameWorld._Script.DeviceUser_PublicID].GetComponent<Barbarian_Class>();
                     // Only fills icons when the class data has at least 27 abilities; the loop

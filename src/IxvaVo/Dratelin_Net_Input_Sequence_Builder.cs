@@ -175,17 +175,19 @@ namespace IxvaVo
                             if (GameWorld._Script.isDebugMode_Enabled)
                                 Debug.Log("missingPacket" + packet.data()["missingPacket"]["AckNo"].f + ":" + packet.data()["missingPacket"]["SeqNo"].f);
                             //check to see if there is equal ackSeqValue
+                            bool isResent = false;
                             foreach (DratelinNet_Frame frame in Input_Frames_Awaiting_Acknowledgment)
                                 foreach (Dratelin_Net_Input_Sequence_Renderer inputRenderers in frame.Frame_Input_Sequence_Renderers_Awaiting_Acknowledgement)
                                 {
                                     DratelinNet_UDP_GlobalUserInput_Sequence_Packet globalUserInputUdpPacket = inputRenderers.Predicted_Entities_Frame_State[GameWorld._Script.DeviceUser_PublicID];
                                     if (globalUserInputUdpPacket.AckNo == packet.data()["missingPacket"]["AckNo"].f
                                         && globalUserInputUdpPacket.SeqNo == packet.data()["missingPacket"]["SeqNo"].f
-                                        && thisGlobalUser.isConnected)
+                                        && thisGlobalUser.isConnected && !isResent)
                                     {
                                         Dratelin_Net._Script.udpComponnet.Send(globalUserInputUdpPacket);
-                                        // This break leaves only the inner loop; the outer loop
-                                        // still scans the remaining frames.
+                                        // Only the oldest input with these numbers is sent again;
+                                        // ack numbers repeat every 11 frames.
+                                        isResent = true;
                                         break;
                                     }
                                 }
@@ -218,7 +220,9 @@ namespace IxvaVo
                                     inComing_UDP_PacketContainer.MissingPacket_ID_Number = 0;
                                     inComing_UDP_PacketContainer.MissingPacket_ID_Number += inComing_UDP_PacketContainer.expectedFrameNo;
                                     thisGlobalUser.Write(inComing_UDP_PacketContainer.MissingPacket_ID_Number + "==> is Missing_and should be be requested");
-                                    return;
+                                    // Only this snapshot is skipped; the loop waits on for the
+                                    // expected one.
+                                    continue;
                                 }
                                 /// <summary>
                                 /// continue the receipting server logic if there are no missing packets
@@ -423,8 +427,10 @@ namespace IxvaVo
                     SeqNo++;
                 }
                 // The frame joins the awaiting queue only after all its inputs are numbered, so
-                // resend lookups find complete frames.
-                Input_Frames_Awaiting_Acknowledgment.Enqueue(DeviceUser_Input_Update);
+                // resend lookups find complete frames. Offline nothing was sent, so nothing waits
+                // for an acknowledgment that never comes.
+                if (thisGlobalUser.isConnected)
+                    Input_Frames_Awaiting_Acknowledgment.Enqueue(DeviceUser_Input_Update);
                 await Task.Delay(1);
             }
             catch (Exception e)
@@ -452,10 +458,10 @@ namespace IxvaVo
             else
             {
                 //enqueue new output sequence packet if the old one is full/not available
-                if (DeviceUser_Input_Udp_Send_Queue.Count == 0 || DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Count == 4)
+                if (DeviceUser_Input_Udp_Send_Queue.Count == 0 || System.Linq.Enumerable.Last(DeviceUser_Input_Udp_Send_Queue).Frame_Input_Sequence_Renderers.Count == 4)
                 {
-                    // A new frame is appended at the tail; if the head is full the input is
-                    // dropped by the return below rather than placed in the new frame.
+                    // A new frame is appended at the tail only when the tail is full, and the
+                    // input goes into the first frame with room below.
                     DratelinNet_Frame hehe = new DratelinNet_Frame();
                     DeviceUser_Input_Udp_Send_Queue.Enqueue(hehe);
                 }
@@ -468,9 +474,9 @@ namespace IxvaVo
                         if (!anything)
                         {
                             if (input.Frame_Input_Sequence_Renderers.Count < 4)
-                                DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Enqueue(packetClass);
+                                input.Frame_Input_Sequence_Renderers.Enqueue(packetClass);
                             else
-                                return;
+                                continue;
                             anything = true;
                         }
                     }

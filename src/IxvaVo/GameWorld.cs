@@ -154,9 +154,9 @@ namespace IxvaVo
 
                 DeviceUser_PublicID = LoginClient._Script.DeviceUser_PublicID;
 
-                // Online needs previewArea assigned; only the offline path tolerates it being
-                // null.
-                previewArea.DisableCamera();
+                // Without a previewArea there is no camera to turn off, as offline.
+                if (previewArea != null)
+                    previewArea.DisableCamera();
                 chat_Box_Menu.incomingLogs.Enqueue("Application State [Online]");
                 UnityEngine.Debug.Log("Starting Online");
                 LoadScene();

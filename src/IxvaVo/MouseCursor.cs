@@ -75,9 +75,9 @@ namespace IxvaVo
         {
             if (!EventSystem.current.IsPointerOverGameObject())
             {
-                // Shows the cursor only when it is flagged, locked and invisible; if lockState is
-                // not Locked, as when no LoginClient exists, each call hides it again.
-                if (lockMouseCursor && Cursor.lockState == CursorLockMode.Locked && Cursor.visible == false)
+                // Shows the cursor when it was hidden here and is still invisible, locked or not
+                // (it is locked only in build mode); otherwise hides it.
+                if (lockMouseCursor && Cursor.visible == false)
                 {
 
                     ShowMouseCursor();

@@ -21,10 +21,12 @@ namespace IxvaVo.GameContent
         /// </summary>
         public string KeyCheck(string key)
         {
-            // Any unfinished key matching the input is marked done, so the order of the array is
-            // not enforced here; only the count of done keys decides completion.
+            // Only the first unfinished key can be marked done, so the keys are taken in the
+            // array's order, one a press.
             for (int i = 0; i < taskActionKeys.Length; i++)
             {
+                if (taskActionKeys[i].isDone == 1)
+                    continue;
                 //is typed key equivalent to the keyToBePressed() string value
                 if (key == taskActionKeys[i].keyToBePressed && isPasscodeArray != 1 && taskActionKeys[i].isDone == 0)
                 {
@@ -43,6 +45,7 @@ namespace IxvaVo.GameContent
                     if (amountOfTaskKeys == taskActionKeys.Length)
                         return "task_completed";
                 }
+                break;
             }
             return "task_incomplete";
         }
