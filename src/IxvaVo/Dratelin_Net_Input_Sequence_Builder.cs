@@ -2,6 +2,7 @@ using MelvoLor;
 using MelvoLor.Utility;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -458,7 +459,7 @@ namespace IxvaVo
             else
             {
                 //enqueue new output sequence packet if the old one is full/not available
-                if (DeviceUser_Input_Udp_Send_Queue.Count == 0 || System.Linq.Enumerable.Last(DeviceUser_Input_Udp_Send_Queue).Frame_Input_Sequence_Renderers.Count == 4)
+                if (DeviceUser_Input_Udp_Send_Queue.Count == 0 || DeviceUser_Input_Udp_Send_Queue.Last().Frame_Input_Sequence_Renderers.Count == 4)
                 {
                     // A new frame is appended at the tail only when the tail is full, and the
                     // input goes into the first frame with room below.
