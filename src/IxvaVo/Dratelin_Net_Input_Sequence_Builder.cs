@@ -108,8 +108,8 @@ namespace IxvaVo
             try
             {
                 await Task.Yield();
-                // Both loops run until thisGlobalUser becomes null; setting it to null is the only
-                // way shown to stop them.
+                // Both loops run until thisGlobalUser becomes null: each runs on its own copy of
+                // this struct, and every copy sees the user as null once it is destroyed.
                 while (thisGlobalUser != null)
                 {
                     // A frame is sent only when it holds exactly 4 inputs and the tick counter
