@@ -56,11 +56,7 @@ namespace Tests
         Entity DeviceUser => scene.World.DataBase.GameWorld_UsersEntities_Dictionary[scene.World.DeviceUser_PublicID];
         Dictionary<string, Entity> Npcs => scene.Launcher.gameWorld_Dictionaries.GameWorld_NPCEntities_Dictionary;
 
-        int AwaitingFrames()
-        {
-            FieldInfo awaiting = typeof(DratelinNet_GameClient_IO_Manager).GetField("Input_Frames_Awaiting_Acknowledgment", BindingFlags.Instance | BindingFlags.NonPublic);
-            return ((Queue<DratelinNet_Frame>)awaiting.GetValue(DeviceUser.thisGlobalUser._Network_Manager)).Count;
-        }
+        int AwaitingFrames() => FrameQueue(DeviceUser.thisGlobalUser, "Input_Frames_Awaiting_Acknowledgment").Count;
 
         [Fact]
         public void Online_start_spawns_the_device_user_from_its_private_id_under_its_public_id()

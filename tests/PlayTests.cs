@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Example;
 using IxvaVo;
 using UnityEngine;
@@ -46,8 +45,7 @@ namespace Tests
         public void Inputs_fill_each_send_frame_to_four_before_the_next_and_none_is_dropped()
         {
             EngineHost.RunFrames(3);
-            FieldInfo sendQueue = typeof(DratelinNet_GameClient_IO_Manager).GetField("DeviceUser_Input_Udp_Send_Queue", BindingFlags.Instance | BindingFlags.NonPublic);
-            Queue<DratelinNet_Frame> frames = (Queue<DratelinNet_Frame>)sendQueue.GetValue(DeviceUser.thisGlobalUser._Network_Manager);
+            Queue<DratelinNet_Frame> frames = FrameQueue(DeviceUser.thisGlobalUser, "DeviceUser_Input_Udp_Send_Queue");
             int queued = frames.Sum(f => f.Frame_Input_Sequence_Renderers.Count);
 
             for (int i = 0; i < 9; i++)
@@ -63,9 +61,8 @@ namespace Tests
         public void Offline_sent_inputs_do_not_wait_for_acknowledgment()
         {
             EngineHost.RunUntil(() => false, 100);
-            FieldInfo awaiting = typeof(DratelinNet_GameClient_IO_Manager).GetField("Input_Frames_Awaiting_Acknowledgment", BindingFlags.Instance | BindingFlags.NonPublic);
 
-            Assert.Empty((Queue<DratelinNet_Frame>)awaiting.GetValue(DeviceUser.thisGlobalUser._Network_Manager));
+            Assert.Empty(FrameQueue(DeviceUser.thisGlobalUser, "Input_Frames_Awaiting_Acknowledgment"));
         }
 
         [Fact]

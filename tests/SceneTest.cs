@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using IxvaVo;
 using UnityEngine;
@@ -48,6 +49,15 @@ namespace Tests
         protected static void Click(Menu_Ui_Button button)
         {
             button.OnPointerClick(new PointerEventData(EventSystem.current));
+        }
+
+        /// <summary>
+        /// One of the user's network manager's private frame queues, read by its field name.
+        /// </summary>
+        protected static Queue<DratelinNet_Frame> FrameQueue(GlobalUser user, string field)
+        {
+            FieldInfo queue = typeof(DratelinNet_GameClient_IO_Manager).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
+            return (Queue<DratelinNet_Frame>)queue.GetValue(user._Network_Manager);
         }
 
         protected static void Tap(KeyCode key)
