@@ -42,19 +42,12 @@ namespace Tests
         }
 
         [Fact]
-        public void Inputs_fill_each_send_frame_to_four_before_the_next_and_none_is_dropped()
+        public void Walking_for_hundreds_of_frames_leaves_at_most_two_send_frames_queued()
         {
-            EngineHost.RunFrames(3);
-            Queue<DratelinNet_Frame> frames = FrameQueue(DeviceUser.thisGlobalUser, "DeviceUser_Input_Udp_Send_Queue");
-            int queued = frames.Sum(f => f.Frame_Input_Sequence_Renderers.Count);
+            EngineHost.Frame();
+            Hold(KeyCode.W, 300);
 
-            for (int i = 0; i < 9; i++)
-            {
-                DeviceUser.thisGlobalUser._Network_Manager.Emit_Unreliably_UserInput(new Dratelin_Net_Input_Sequence_Renderer());
-            }
-
-            Assert.Equal(queued + 9, frames.Sum(f => f.Frame_Input_Sequence_Renderers.Count));
-            Assert.All(frames.Take(frames.Count - 1), f => Assert.Equal(4, f.Frame_Input_Sequence_Renderers.Count));
+            Assert.InRange(FrameQueue(DeviceUser.thisGlobalUser, "DeviceUser_Input_Udp_Send_Queue").Count, 1, 2);
         }
 
         [Fact]

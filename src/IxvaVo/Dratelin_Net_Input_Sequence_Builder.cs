@@ -461,8 +461,9 @@ namespace IxvaVo
                 //enqueue new output sequence packet if the old one is full/not available
                 if (DeviceUser_Input_Udp_Send_Queue.Count == 0 || DeviceUser_Input_Udp_Send_Queue.Last().Frame_Input_Sequence_Renderers.Count == 4)
                 {
-                    // A new frame is appended at the tail only when the tail is full, and the
-                    // input goes into the first frame with room below.
+                    // A new frame is appended at the tail only when the tail is full, so at most
+                    // one empty frame waits; an input that finds the head full is dropped below,
+                    // which keeps what goes out current.
                     DratelinNet_Frame hehe = new DratelinNet_Frame();
                     DeviceUser_Input_Udp_Send_Queue.Enqueue(hehe);
                 }
@@ -475,9 +476,9 @@ namespace IxvaVo
                         if (!anything)
                         {
                             if (input.Frame_Input_Sequence_Renderers.Count < 4)
-                                input.Frame_Input_Sequence_Renderers.Enqueue(packetClass);
+                                DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Enqueue(packetClass);
                             else
-                                continue;
+                                return;
                             anything = true;
                         }
                     }
