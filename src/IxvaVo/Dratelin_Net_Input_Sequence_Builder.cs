@@ -22,11 +22,11 @@ namespace IxvaVo
         /// False (Isolated) - The privilege User has 100% control over his/HER Game play
         /// True (Online) - The Network Server will render/report Users state At least 95% of the time
         /// </summary>
-        bool bi;
+        bool connected;
         public bool Connected
         {
-            readonly get => bi;
-            set => bi = value;
+            readonly get => connected;
+            set => connected = value;
         }
 
         /// <summary>
@@ -35,11 +35,11 @@ namespace IxvaVo
         /// If FrameSequenceTime happens to be Greatherthan the Servers FrameNo, 
         /// Then The Client Must Accept The Network Servers (BroadCasts)
         /// </summary>
-        bool bj;
+        bool isNetCodeFrameSynced;
         public bool IsNetCodeFrameSynced
         {
-            readonly get => bj;
-            set => bj = value;
+            readonly get => isNetCodeFrameSynced;
+            set => isNetCodeFrameSynced = value;
         }
 
         float NetFrame_Expected_Ack_Number;
@@ -464,22 +464,21 @@ namespace IxvaVo
                     // A new frame is appended at the tail only when the tail is full, so at most
                     // one empty frame waits; an input that finds the head full is dropped below,
                     // which keeps what goes out current.
-                    DratelinNet_Frame hehe = new DratelinNet_Frame();
-                    DeviceUser_Input_Udp_Send_Queue.Enqueue(hehe);
+                    DeviceUser_Input_Udp_Send_Queue.Enqueue(new DratelinNet_Frame());
                 }
                 //set update logic
-                bool anything = false;
+                bool isPlaced = false;
                 if (DeviceUser_Input_Udp_Send_Queue.Count > 0)
-                    foreach (DratelinNet_Frame input in DeviceUser_Input_Udp_Send_Queue)
+                    foreach (DratelinNet_Frame frame in DeviceUser_Input_Udp_Send_Queue)
                     {
                         //get only the input sets involved
-                        if (!anything)
+                        if (!isPlaced)
                         {
-                            if (input.Frame_Input_Sequence_Renderers.Count < 4)
+                            if (frame.Frame_Input_Sequence_Renderers.Count < 4)
                                 DeviceUser_Input_Udp_Send_Queue.Peek().Frame_Input_Sequence_Renderers.Enqueue(packetClass);
                             else
                                 return;
-                            anything = true;
+                            isPlaced = true;
                         }
                     }
             }
