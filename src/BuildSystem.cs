@@ -27,7 +27,7 @@ public class BuildSystem : MonoBehaviour
             // Snaps to the whole-unit grid; for example a hit at (2.6, 0.4, -1.5) gives (3, 0,
             // -2), since rounding goes to the even integer.
             Vector3 pos = new Vector3(Mathf.RoundToInt(hit.point.x), Mathf.Round(hit.point.y), Mathf.RoundToInt(hit.point.z));
-            GameObject g = Instantiate(block, pos, Quaternion.identity);
+            Instantiate(block, pos, Quaternion.identity);
         }
     }
 }

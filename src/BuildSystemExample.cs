@@ -49,12 +49,12 @@ public class BuildSystemExample : MonoBehaviour
     /// </summary>
     float RoundToNearestGrid(float pos)
     {
-        float xDif = pos % gridSize;
-        pos -= xDif;
+        float remainder = pos % gridSize;
+        pos -= remainder;
 
-        if (xDif > (gridSize / 2))
+        if (remainder > (gridSize / 2))
             pos += gridSize;
-        else if (xDif < -(gridSize / 2))
+        else if (remainder < -(gridSize / 2))
             pos -= gridSize;
 
         return pos;

@@ -29,13 +29,13 @@ public class MapGenerator : MonoBehaviour
 
     public void GenerateMap()
     {
-        // The outer loop counts to mapSize.x and places along X, the inner counts to mapSize.y
-        // along Z. The 0.5 centres each tile; mapSize 4x4 gives offsets from -1.5 to 1.5.
-        for (int y = 0; y < mapSize.x; y++)
+        // x runs along world X and y along world Z. The 0.5 centres each tile; mapSize 4x4 gives
+        // offsets from -1.5 to 1.5.
+        for (int x = 0; x < mapSize.x; x++)
         {
-            for (int x = 0; x < mapSize.y; x++)
+            for (int y = 0; y < mapSize.y; y++)
             {
-                Vector3 tilePosition = new Vector3(-mapSize.x / 2 + 0.5f + y + transform.position.x, 0 + transform.position.y, -mapSize.y / 2 + 0.5f + x + transform.position.z);
+                Vector3 tilePosition = new Vector3(-mapSize.x / 2 + 0.5f + x + transform.position.x, transform.position.y, -mapSize.y / 2 + 0.5f + y + transform.position.z);
 
                 Transform newTile = Instantiate(tilePrefab, tilePosition, Quaternion.Euler(Vector3.right * 90));
 
