@@ -221,7 +221,6 @@ public struct Game_Book_Powers_Menu_Panel : iMenu_Ui_Panel
         if (_GameObject.activeInHierarchy == false)
         {
             Sub_Menus = Game_Book_Power_Menu_Sub_Menus.None;
-            Sub_Menus = Game_Book_Power_Menu_Sub_Menus.None;
 
             _GameObject.SetActive(true);
         }

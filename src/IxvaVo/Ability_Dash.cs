@@ -20,12 +20,8 @@ namespace IxvaVo
         Animator animator;
 
 
-        /// <summary>
-        /// The later assignment wins, so Name always ends as Dash.
-        /// </summary>
         public void Set_Default_Values(Animator Caster_Animator,GameClassName Caster_ClassName)
         {
-            Name = iAbility_Action_Name.Jump;
             Name = iAbility_Action_Name.Dash;
             this.caster_animator = Caster_Animator;
             this.caster_classname = Caster_ClassName;

@@ -214,7 +214,7 @@ namespace IxvaVo
 
                 if (this.DataBase.GameWorld_UsersEntities_Dictionary.ContainsKey(entityPublicID))
                 {
-                    global::IxvaVo.Entity thisEntity = DataBase.GameWorld_UsersEntities_Dictionary[entityPublicID];
+                    Entity thisEntity = DataBase.GameWorld_UsersEntities_Dictionary[entityPublicID];
 
                     DratelinNet_UDP_GlobalUserInput_Sequence_Packet entity_Frame_State = thisEntity.thisGlobalUser.device_User_KeyBoard_Mouse_Input.inputCache;
 
