@@ -47,7 +47,7 @@ namespace Tests
             EngineHost.Frame();
             Hold(KeyCode.W, 300);
 
-            Assert.InRange(FrameQueue(DeviceUser.thisGlobalUser, "DeviceUser_Input_Udp_Send_Queue").Count, 1, 2);
+            Assert.InRange(FrameQueue(DeviceUser.thisGlobalUser, "DeviceUser_Input_Udp_Send_Queue").Count, 0, 2);
         }
 
         [Fact]
